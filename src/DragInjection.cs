@@ -1,0 +1,118 @@
+using UnityEngine;
+
+[RequireComponent(typeof(BoxCollider))]
+public class DragInjection : MonoBehaviour
+{
+	private Vector3 screenPoint;
+	private Vector3 offset;
+	public GameObject InjectionCollider;
+	public GameObject Pullar;
+	public GameObject Filler;
+	public GameObject Pointer;
+	public GameObject DetEffect;
+	public GameObject Mask;
+	public GameObject HappyFace;
+	public GameObject SadFace;
+	public GameObject StarParticle;
+
+	private bool isDrag;
+	private bool isFill;
+	private bool iscollide;
+	public bool isSkincutting;
+	
+	void OnMouseDown()
+	{
+			if(!iscollide)
+			{
+				isDrag = false;
+				screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+				offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
+				gameObject.GetComponent<ScaleTo> ().enabled = false;
+				gameObject.transform.localScale = new Vector3(0.6f,0.6f,0.8f);
+				iTween.RotateTo(gameObject,new Vector3(0,0,43.63f),0.2f);
+				if(GameManager.Instance.characterID == 0)
+				{
+					Pointer.transform.position = new Vector3(-1.09f,-0.45f,0);
+				}
+				else
+				{
+					Pointer.transform.position = DetEffect.transform.position;
+				}
+				Pointer.SetActive (true);
+			}
+	}
+	void OnMouseUp()
+	{
+			if(!iscollide)
+			{
+				Pointer.SetActive (false);
+				iTween.RotateTo(gameObject,new Vector3(0,0,90),0.2f);
+				gameObject.GetComponent<ScaleTo> ().enabled = true;
+				iTween.MoveTo(gameObject,iTween.Hash("x",0f,"y",-4.14f,"time",0.3f));
+			}
+	}
+
+	public void injectPatient()
+	{
+		gameObject.GetComponent<AudioSource>().enabled = true;
+		isFill = true;
+		if (!isSkincutting) {
+			HappyFace.transform.GetChild (GameManager.Instance.characterID).gameObject.SetActive(false);
+			SadFace.transform.GetChild (GameManager.Instance.characterID).gameObject.SetActive (true);
+		}
+		iTween.MoveTo (Pullar, iTween.Hash ("x", Pullar.transform.position.x - 0.45f, "y", Pullar.transform.position.y - 0.3, "time", 1.7f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "MoveOut"));
+		iTween.ScaleTo (Filler, iTween.Hash ("y", 0f, "time", 2f, "easetype", iTween.EaseType.linear));
+	}
+	public void MoveOut(){
+		if (!isSkincutting) {
+			HappyFace.transform.GetChild (GameManager.Instance.characterID).gameObject.SetActive(true);
+			SadFace.transform.GetChild (GameManager.Instance.characterID).gameObject.SetActive (false);
+		}
+		iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","onComplete"));
+	}
+	
+	void OnMouseDrag()
+	{	
+		
+		if(isDrag)
+		{
+			return;
+		}
+		
+		Vector3 currentScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+		
+		Vector3 currentPosition = Camera.main.ScreenToWorldPoint (currentScreenPoint) + offset;
+		
+		transform.position = currentPosition;
+		
+		if(InjectionCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
+		{
+			iscollide = true;
+			isDrag = true;
+			Pointer.SetActive (false);
+			iTween.RotateTo(gameObject,iTween.Hash("z",124f,"time",1f,"easetype",iTween.EaseType.linear));
+			iTween.MoveTo (gameObject, iTween.Hash ("x", Pointer.transform.position.x + 1f, "y", Pointer.transform.position.y + 0.8f, "time", 1f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","injectPatient"));
+		}
+	}
+
+	void Update()
+	{
+		if(isFill)
+		{
+			if(DetEffect.GetComponent<tk2dSprite>().color.a>0f)
+			{
+				DetEffect.GetComponent<tk2dSprite>().color = new Color(1,1,1,DetEffect.GetComponent<tk2dSprite>().color.a-0.007f);
+			}
+			else{
+				isFill = false;
+			}
+		}
+	}
+	void onComplete()
+	{
+		iTween.MoveTo (Mask, iTween.Hash ("x", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
+		StarParticle.SetActive (false);
+		StarParticle.SetActive (true);
+		Destroy (gameObject.GetComponent<DragInjection> ());
+	}
+}

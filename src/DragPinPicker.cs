@@ -1,0 +1,101 @@
+using UnityEngine;
+
+[RequireComponent(typeof (BoxCollider))]
+public class DragPinPicker : MonoBehaviour {
+
+	Vector3 screenPoint;
+	Vector3 offset;
+	public GameObject pickerCollider;
+	public GameObject Pins;
+	public GameObject PickerAfterPick;
+	public GameObject StarParticles;
+	public GameObject Pointers;
+	public GameObject NextTool;
+	public GameObject Tray;
+	public bool isGlass;
+	public bool isOperation;
+
+	int count;
+	bool isDone;
+
+	void OnMouseDown()
+	{
+		if (!isDone) {
+			if (isGlass) {
+				iTween.RotateTo (gameObject, iTween.Hash ("z", 0f, "time", 0.2f));
+			} else {
+				iTween.RotateTo (gameObject, iTween.Hash ("z", 0f, "time", 0.2f));
+			}
+			Pointers.SetActive (true);
+			screenPoint = Camera.main.WorldToScreenPoint (gameObject.transform.position);
+			offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0f));
+
+			gameObject.GetComponent<ScaleTo>().enabled=false;
+			iTween.MoveTo (Tray, iTween.Hash ("x", -2.2f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		}
+	}
+
+	void OnMouseUp()
+	{
+		if (!isDone) {
+			if (isGlass &&!isOperation) {
+				iTween.RotateTo (gameObject, iTween.Hash ("z", 33f, "time", 0.2f));
+			} else if (!isGlass && !isOperation) {
+				iTween.RotateTo (gameObject, iTween.Hash ("z", 45f, "time", 0.2f));
+			} else {
+				iTween.RotateTo (gameObject, iTween.Hash ("z", -18f, "time", 0.2f));
+			}
+			Pointers.SetActive (false);
+
+			iTween.MoveTo (gameObject, new Vector3(0f,-4.11f,0f), 0.2f);
+			gameObject.GetComponent<ScaleTo>().enabled=true;
+			iTween.MoveTo (Tray, iTween.Hash ("x", -5f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		}
+	}
+
+	void OnMouseDrag()
+	{
+		if (!isDone) {
+			Vector3 curScreenPoint = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0f);
+			Vector3 curPosition = Camera.main.ScreenToWorldPoint (curScreenPoint) + offset;
+			transform.position = curPosition;
+			for (int i = 0; i < Pins.transform.childCount; i++) {
+				if (!PickerAfterPick.activeSelf && 
+					Pins.transform.GetChild (i).gameObject.activeSelf) {
+					if (pickerCollider.GetComponent<BoxCollider> ().bounds.Intersects (Pins.transform.GetChild (i).GetComponent<BoxCollider> ().bounds)) {
+						Pins.transform.GetChild (i).gameObject.SetActive (false);
+						gameObject.GetComponent<MeshRenderer> ().enabled = false;
+						PickerAfterPick.SetActive (true);
+						count += 1;
+
+						Pointers.transform.GetChild (i).gameObject.SetActive (false);
+					}
+				} else if (pickerCollider.GetComponent<BoxCollider> ().bounds.Intersects (Tray.GetComponent<BoxCollider> ().bounds)) {
+					Tray.transform.GetChild (count - 1).gameObject.SetActive (true);
+					gameObject.GetComponent<MeshRenderer> ().enabled = true;
+					PickerAfterPick.SetActive (false);
+					if (count == Pins.transform.childCount) {
+						isDone = true;
+						onComplete ();
+					}
+				}
+			}
+		}
+	}
+
+	public void DestroyObect()
+	{
+		Destroy (Tray);
+		Destroy (gameObject);
+	}
+	void onComplete()
+	{
+		Destroy (Pins);
+		NextTool.SetActive (true);
+		StarParticles.SetActive (false);
+		StarParticles.SetActive (true);
+		iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo (Tray, iTween.Hash ("x", -8f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo (NextTool, iTween.Hash ("x",0f, "time", 0.5f, "easetype", iTween.EaseType.linear,"oncompletetarget",gameObject,"oncomplete","DestroyObect"));
+	}
+}

@@ -1,0 +1,11 @@
+/*
+ * Attribute for marking native callbacks, whose constructor ignores the given type.
+ */
+using System;
+
+public sealed class MonoPInvokeCallbackAttribute : Attribute
+{
+    public MonoPInvokeCallbackAttribute(Type type)
+    {
+    }
+}

@@ -1,0 +1,23 @@
+/*
+ * Shared enums naming game accounts and ad banner sizes.
+ */
+using UnityEngine;
+
+using Firebase.Analytics;
+
+public enum GameAccount
+{
+	OXO,
+	DEVBATCH,
+	OXO3D,
+	HAPPYBG
+};
+
+public enum BannerType
+{
+	BANNER,
+	MEDIUM_RECTANGLE,
+	IAB_BANNER,
+	LEADERBOARD,
+	SMART_BANNER
+};

@@ -1,0 +1,48 @@
+using UnityEngine;
+[RequireComponent(typeof(BoxCollider))]
+public class WoundBandage : MonoBehaviour {
+	private Vector3 screenPoint;
+	private Vector3 offset;
+	public GameObject Pointer;
+	public GameObject BandageApply;
+	public GameObject Skin;
+	public GameObject Wound;	
+	public GameObject Next;
+	public GameObject Stitches;	
+	public GameObject Baloons;
+	
+	void OnMouseDown(){
+		screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);		
+		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
+		Pointer.transform.position = Skin.transform.position;		
+		Pointer.SetActive(true);
+		gameObject.GetComponent<ScaleTo>().enabled = false;
+		
+	}
+	void OnMouseUp(){
+		iTween.MoveTo (gameObject, new Vector3 (0, -3.99f, 0), 0.2f);		
+		Pointer.SetActive(false);
+		gameObject.GetComponent<ScaleTo>().enabled = true;
+	}
+	void OnMouseDrag()
+	{		
+		Vector3 cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
+		Vector3 cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
+		transform.position = cursorPosition;
+		if (this.gameObject.GetComponent<BoxCollider>().bounds.Intersects (Pointer.GetComponent<BoxCollider>().bounds)) {			
+			Pointer.SetActive(false);	
+			BandageApply.SetActive(true);
+			GetComponent<MeshRenderer>().enabled = false;
+			Invoke("onComplete",1);
+			
+		}
+	}
+	void onComplete(){
+		Baloons.SetActive(true);
+		Skin.SetActive(false);
+		Wound.SetActive(false);
+		Stitches.SetActive(false);
+		Next.SetActive(true);
+		Destroy(gameObject);
+	}
+}
