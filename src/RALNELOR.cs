@@ -7,6 +7,7 @@ using GoogleMobileAds.Api;
 
 public class RALNELOR : MonoBehaviour{
 	private static RALNELOR instance;
+	public static class BannerPosition { public const AdPosition TOP = AdPosition.Top; }
 
 
 //-------------

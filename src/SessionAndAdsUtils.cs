@@ -10,7 +10,11 @@ public enum GameAccount
 	OXO,
 	DEVBATCH,
 	OXO3D,
-	HAPPYBG
+	HAPPYBG,
+	GOD,
+	NORBEVIO,
+	IXNODOR,
+	CYTAREN
 };
 
 public enum BannerType

@@ -1,0 +1,91 @@
+// The host's caller for the tests: builds each script's scene from code as its scene file would
+// hold it, and plays the pointer as a player would.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Scene : IDisposable
+{
+	protected Scene()
+	{
+		Host.Reset();
+		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+		camera.AddComponent<Camera>();
+		camera.transform.position = new Vector3(0, 0, -10);
+	}
+
+	/// <summary>No script may have thrown while the test ran.</summary>
+	public void Dispose() => Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+
+	/// <summary>A plain object with the components scripts look up, and kids children spaced along x, each with kids children of its own while depth lasts.</summary>
+	public static GameObject Prop(string name, float x = 0, float y = 0, int kids = 0, Transform parent = null, int depth = 2)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent;
+		g.transform.localPosition = new Vector3(x, y, 0);
+		foreach (Type t in new[] { typeof(BoxCollider), typeof(MeshRenderer), typeof(AudioSource), typeof(Animator), typeof(tk2dSprite), typeof(tk2dButton),
+			typeof(ScaleTo), typeof(Image), typeof(Button), typeof(Text), typeof(RectTransform) })
+			g.AddComponent(t);
+		for (int i = 0; depth > 0 && i < kids; i++) Prop(name + i, 2 * i * (depth > 1 ? 1 : 0), 0, kids, g.transform, depth - 1);
+		return g;
+	}
+
+	/// <summary>The script on a prop at (x, y) with kids parts, each public GameObject field filled with a prop of its own far from the others
+	/// (a field named ...Collider is a part of the tool); fields named with a word of hide start hidden, as effects, balloons and pointers do.</summary>
+	public static T Tool<T>(float x = 0, float y = -4, int kids = 3, string hide = "") where T : MonoBehaviour, new()
+	{
+		GameObject tool = Prop(typeof(T).Name, x, y, kids, null, 1);
+		T script = tool.AddComponent<T>();
+		int n = 0;
+		foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(script) == null))
+		{
+			bool part = f.Name.Contains("Collider");
+			GameObject g = Prop(f.Name, part ? 0 : 10 + 3 * n++, part ? 0 : 10, kids, part ? tool.transform : null);
+			g.SetActive(!("Particle Star Baloon Pointer " + hide).Split(' ', StringSplitOptions.RemoveEmptyEntries).Any(f.Name.Contains));
+			f.SetValue(script, g);
+		}
+		Host.Frame();
+		return script;
+	}
+
+	/// <summary>Presses on the tool, drags it to (x, y) and runs a frame, still held.</summary>
+	protected static void Drag(Component tool, float x, float y)
+	{
+		Host.Press(tool.transform.position);
+		Host.Move(new Vector3(x, y, 0));
+		Host.Frame();
+	}
+
+	/// <summary>Presses on the tool and drags it onto the target where the press leaves it.</summary>
+	protected static void DragTo(Component tool, GameObject target)
+	{
+		Host.Press(tool.transform.position);
+		Host.Move(target.transform.position);
+		Host.Frame();
+	}
+
+	protected static void Release()
+	{
+		Host.Release();
+		Host.Frame();
+	}
+
+	protected static void Run(float seconds) => Host.Run(seconds);
+	protected static float X(GameObject g) => g.transform.position.x;
+	protected static float Y(GameObject g) => g.transform.position.y;
+	protected static bool Shown(GameObject g, int child) => g.transform.GetChild(child).gameObject.activeSelf;
+	protected static bool Logged(string line) => Host.Log.Contains(line);
+
+	/// <summary>Hides the children of each object, as faces and characters start.</summary>
+	protected static void HideKids(params GameObject[] parents)
+	{
+		foreach (GameObject p in parents)
+			for (int i = 0; i < p.transform.childCount; i++) p.transform.GetChild(i).gameObject.SetActive(false);
+	}
+}
