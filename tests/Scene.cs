@@ -30,7 +30,7 @@ public abstract class Scene : IDisposable
 		g.transform.parent = parent;
 		g.transform.localPosition = new Vector3(x, y, 0);
 		foreach (Type t in new[] { typeof(BoxCollider), typeof(MeshRenderer), typeof(AudioSource), typeof(Animator), typeof(tk2dSprite), typeof(tk2dButton),
-			typeof(ScaleTo), typeof(Image), typeof(Button), typeof(Text), typeof(RectTransform) })
+			typeof(ScaleTo), typeof(Image), typeof(Button), typeof(Text), typeof(RectTransform), typeof(CanvasScaler) })
 			g.AddComponent(t);
 		for (int i = 0; depth > 0 && i < kids; i++) Prop(name + i, 2 * i * (depth > 1 ? 1 : 0), 0, kids, g.transform, depth - 1);
 		return g;
@@ -38,7 +38,7 @@ public abstract class Scene : IDisposable
 
 	/// <summary>The script on a prop at (x, y) with kids parts, each public GameObject field filled with a prop of its own far from the others
 	/// (a field named ...Collider is a part of the tool); fields named with a word of hide start hidden, as effects, balloons and pointers do.</summary>
-	public static T Tool<T>(float x = 0, float y = -4, int kids = 3, string hide = "") where T : MonoBehaviour, new()
+	public static T Tool<T>(float x = 0, float y = -4, int kids = 3, string hide = "", int depth = 2, Action<T> setup = null) where T : MonoBehaviour, new()
 	{
 		GameObject tool = Prop(typeof(T).Name, x, y, kids, null, 1);
 		T script = tool.AddComponent<T>();
@@ -46,12 +46,32 @@ public abstract class Scene : IDisposable
 		foreach (FieldInfo f in typeof(T).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(script) == null))
 		{
 			bool part = f.Name.Contains("Collider");
-			GameObject g = Prop(f.Name, part ? 0 : 10 + 3 * n++, part ? 0 : 10, kids, part ? tool.transform : null);
+			GameObject g = Prop(f.Name, part ? 0 : 10 + 3 * n++, part ? 0 : 10, kids, part ? tool.transform : null, depth);
 			g.SetActive(!("Particle Star Baloon Pointer " + hide).Split(' ', StringSplitOptions.RemoveEmptyEntries).Any(f.Name.Contains));
 			f.SetValue(script, g);
 		}
+		setup?.Invoke(script);
 		Host.Frame();
 		return script;
+	}
+
+	/// <summary>The ads objects the game keeps across scenes: RALNELOR with its unit ids, and RemoteAds with its canvas, prefabs, holders
+	/// and loading bars, whose content server is tests/data; custom ads are on when the remote setting EnableCustomCp is.</summary>
+	protected static RemoteAds Ads(bool custom = true, Action<RALNELOR> setup = null)
+	{
+		Host.UrlMap["https://content.example/"] = "file://" + AppContext.BaseDirectory + "data/";
+		Host.Remote["EnableCustomCp"] = custom ? 1 : 0;
+		RALNELOR r = new GameObject("RALNELOR").AddComponent<RALNELOR>();
+		r.gPBannerID = "banner";
+		r.gPInterstitialID = "inter";
+		r.gPCrossPromoID = "cp";
+		r.gPRewardedID = "video";
+		r.bundleIdentifier = Application.identifier;
+		r.gameAccount = GameAccount.NORBEVIO;
+		setup?.Invoke(r);
+		RemoteAds ads = Tool<RemoteAds>(50, 50, 2, "Loading Bg", 3, a => a.Descrip = a.GetComponent<Text>());
+		ads.MyIcon.transform.parent = Prop("MoreGames", 60, 60).transform;
+		return ads;
 	}
 
 	/// <summary>Presses on the tool, drags it to (x, y) and runs a frame, still held.</summary>

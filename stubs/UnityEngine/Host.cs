@@ -164,14 +164,14 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in receivers) Call(b, method);
 		}
 
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
 		static MethodInfo Find(MonoBehaviour b, string method)
 		{
-			for (Type t = b.GetType(); t != null; t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-				if (m != null) return m;
-			}
-			return null;
+			if (methods.TryGetValue((b.GetType(), method), out MethodInfo found)) return found;
+			for (Type t = b.GetType(); t != null && found == null; t = t.BaseType)
+				found = t.GetMethod(method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			return methods[(b.GetType(), method)] = found;
 		}
 
 		/// <summary>Calls a message on a behaviour, as the player does; what it throws is logged.</summary>
