@@ -69,7 +69,12 @@ public abstract class Scene : IDisposable
 		r.bundleIdentifier = Application.identifier;
 		r.gameAccount = GameAccount.NORBEVIO;
 		setup?.Invoke(r);
-		RemoteAds ads = Tool<RemoteAds>(50, 50, 2, "Loading Bg", 3, a => a.Descrip = a.GetComponent<Text>());
+		RemoteAds ads = Tool<RemoteAds>(50, 50, 2, "Loading Bg", 3, a =>
+		{
+			a.Descrip = a.GetComponent<Text>();
+			foreach (GameObject holder in new[] { a.MyIcon, a.MyBanTop, a.MyBanBottom, a.MyCPImage })
+				for (int i = 0; i < holder.transform.childCount; i++) UnityEngine.Object.Destroy(holder.transform.GetChild(i).gameObject);
+		});
 		ads.MyIcon.transform.parent = Prop("MoreGames", 60, 60).transform;
 		return ads;
 	}
