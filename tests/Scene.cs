@@ -11,7 +11,10 @@ using Xunit;
 
 public abstract class Scene : IDisposable
 {
-	protected Scene()
+	protected Scene() => Fresh();
+
+	/// <summary>An empty world with its main camera and a new GameManager.</summary>
+	protected static void Fresh()
 	{
 		Host.Reset();
 		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -99,6 +102,16 @@ public abstract class Scene : IDisposable
 	{
 		Host.Release();
 		Host.Frame();
+	}
+
+	/// <summary>Drags the tool away from every target and releases it: it goes back to where it rests.</summary>
+	protected static void Missed(Component tool)
+	{
+		Vector3 rest = tool.transform.position;
+		Drag(tool, 5, 0);
+		Release();
+		Run(0.4f);
+		Assert.Equal(rest, tool.transform.position);
 	}
 
 	protected static void Run(float seconds) => Host.Run(seconds);
