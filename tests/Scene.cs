@@ -109,6 +109,7 @@ public abstract class Scene : IDisposable
 	{
 		Vector3 rest = tool.transform.position;
 		Drag(tool, 5, 0);
+		Assert.NotEqual(rest, tool.transform.position);
 		Release();
 		Run(0.4f);
 		Assert.Equal(rest, tool.transform.position);
