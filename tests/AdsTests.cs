@@ -211,6 +211,17 @@ public class AdsTests : Scene
 	}
 
 	[Fact]
+	public void J22_J23_portrait_takes_the_portrait_images_and_backgrounds()
+	{
+		Screen.orientation = ScreenOrientation.Portrait;
+		Host.NoFill = true;
+		RemoteAds ads = Ads();
+		Run(1);
+		Assert.Equal(2, Host.Log.Count(l => l.EndsWith("data/portrait.png")));
+		Assert.True(ads.PortraitBg_Top.activeSelf && !ads.LandScapeBgTop.activeSelf && ads.MyCPImage.transform.childCount == 2);
+	}
+
+	[Fact]
 	public void J23_RemoteAds_custom_cp_counts_down_to_its_close_button()
 	{
 		RemoteAds ads = Ads();

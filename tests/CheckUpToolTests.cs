@@ -65,6 +65,32 @@ public class CheckUpToolTests : Scene
 	}
 
 	[Fact]
+	public void J28_J33_J35_J37_pointer_spots_follow_the_character()
+	{
+		Vector3[] machine = { new Vector3(1.84f, 0.765f, 0), new Vector3(2.01f, 0.19f, 0), new Vector3(2.13f, 0.765f, 0) };
+		for (int id = 0; id < 3; id++)
+		{
+			Fresh();
+			GameManager.Instance.characterID = id;
+			DragBpMachine bp = Tool<DragBpMachine>(-6, -4);
+			DragTo(bp, bp.Pointer);
+			Release();
+			Assert.Equal(machine[id], bp.BpMachine.transform.position);
+			DragDetol detol = Tool<DragDetol>(-3, -4);
+			DragInjection injection = Tool<DragInjection>(0, -4);
+			DragPicker picker = Tool<DragPicker>(3, -4);
+			foreach (Component tool in new Component[] { detol, injection, picker })
+			{
+				Host.Press(tool.transform.position);
+				Release();
+			}
+			Assert.Equal(new Vector3(id == 0 ? -1.11f : -1.53f, -0.56f, 0), detol.Pointer.transform.position);
+			Assert.Equal(id == 0 ? new Vector3(-1.09f, -0.45f, 0) : injection.DetEffect.transform.position, injection.Pointer.transform.position);
+			Assert.Equal(id == 1 ? new Vector3(-1.36f, -1.5f, 0) : new Vector3(X(picker.CottonEffect), 10, 0), picker.Pointer.transform.position);
+		}
+	}
+
+	[Fact]
 	public void J29_ElectrodeScript_shows_the_current()
 	{
 		ElectrodeScript t = Tool<ElectrodeScript>(y: -3.84f, setup: e => HideKids(e.StethoMachine));
