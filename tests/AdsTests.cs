@@ -8,7 +8,6 @@ using Xunit;
 public class AdsTests : Scene
 {
 	static int Count(string line) => Host.Log.Count(l => l == line);
-	static Transform Kid(GameObject g, int i) => g.transform.GetChild(i);
 
 	[Fact]
 	public void J15_RALNELOR_banner_is_requested_shown_hidden_and_asked_again()
@@ -228,7 +227,7 @@ public class AdsTests : Scene
 		Run(1);
 		Assert.Equal(new[] { "com.example.first", "com.example.second" }, Enumerable.Range(0, 2).Select(i => Kid(ads.MyCPImage, i).name));
 		Host.Log.Clear();
-		Transform panel = Kid(ads.MyCPImage, 0).GetChild(0);
+		Transform panel = Kid(ads.MyCPImage, 0).transform.GetChild(0);
 		panel.GetChild(0).gameObject.SetActive(false);
 		ads.ShowCustomCP();
 		Assert.True(ads.Descrip.text == "First game" && Logged("Banner Destroy") && panel.gameObject.activeSelf && panel.GetChild(1).gameObject.activeSelf);

@@ -5,9 +5,6 @@ using Xunit;
 
 public class CheckUpToolTests : Scene
 {
-	static float Alpha(GameObject g) => g.GetComponent<tk2dSprite>().color.a;
-	static void Fade(GameObject g, float alpha) => g.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
-	static GameObject Kid(GameObject g, int i) => g.transform.GetChild(i).gameObject;
 
 	[Fact]
 	public void J26_DragThermometer_takes_the_temperature()

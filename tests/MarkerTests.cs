@@ -5,8 +5,6 @@ using Xunit;
 
 public class MarkerTests : Scene
 {
-	static GameObject Kid(GameObject g, int i) => g.transform.GetChild(i).gameObject;
-	static void Flat(GameObject parent) { for (int i = 0; i < parent.transform.childCount; i++) Kid(parent, i).transform.localScale = Vector3.zero; }
 	static void Turned(GameObject g, float z) => Assert.InRange(Math.Abs(((g.transform.rotation.eulerAngles.z - z) % 360 + 540) % 360 - 180), 0, 4);
 
 	static T Effect<T>(float x = 0, float y = 0) where T : MonoBehaviour, new()

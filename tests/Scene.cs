@@ -118,7 +118,17 @@ public abstract class Scene : IDisposable
 	protected static void Run(float seconds) => Host.Run(seconds);
 	protected static float X(GameObject g) => g.transform.position.x;
 	protected static float Y(GameObject g) => g.transform.position.y;
-	protected static bool Shown(GameObject g, int child) => g.transform.GetChild(child).gameObject.activeSelf;
+	protected static GameObject Kid(GameObject g, int child) => g.transform.GetChild(child).gameObject;
+	protected static bool Shown(GameObject g, int child) => Kid(g, child).activeSelf;
+	protected static float ScaleX(GameObject g, int child) => g.transform.GetChild(child).localScale.x;
+	protected static float Alpha(GameObject g) => g.GetComponent<tk2dSprite>().color.a;
+	protected static void Fade(GameObject g, float alpha) => g.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, alpha);
+
+	/// <summary>Scales the children of the object to nothing, as holes, cuts and lines start.</summary>
+	protected static void Flat(GameObject parent)
+	{
+		for (int i = 0; i < parent.transform.childCount; i++) Kid(parent, i).transform.localScale = Vector3.zero;
+	}
 	protected static bool Logged(string line) => Host.Log.Contains(line);
 
 	/// <summary>Hides the children of each object, as faces and characters start.</summary>

@@ -4,9 +4,6 @@ using Xunit;
 
 public class SurgeryTests : Scene
 {
-	static GameObject Kid(GameObject g, int i) => g.transform.GetChild(i).gameObject;
-	static float ScaleX(GameObject g, int i) => g.transform.GetChild(i).localScale.x;
-	static void Flat(GameObject parent) { for (int i = 0; i < parent.transform.childCount; i++) Kid(parent, i).transform.localScale = Vector3.zero; }
 
 	/// <summary>Presses on the tool, waits for the tray to come in, then drags onto each target in turn.</summary>
 	static void Carry(Component tool, params GameObject[] targets)

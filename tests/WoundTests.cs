@@ -4,9 +4,6 @@ using Xunit;
 
 public class WoundTests : Scene
 {
-	static float Alpha(GameObject g) => g.GetComponent<tk2dSprite>().color.a;
-	static GameObject Kid(GameObject g, int i) => g.transform.GetChild(i).gameObject;
-	static float ScaleX(GameObject g, int i) => g.transform.GetChild(i).localScale.x;
 
 	/// <summary>Holds the tool on each child of parent in turn for the seconds given, then lets go.</summary>
 	static void Rub(Component tool, GameObject parent, float seconds)
