@@ -94,8 +94,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string method) => Host.Send(this, method);
-
 		public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
