@@ -215,8 +215,7 @@ public class CheckUpToolTests : Scene
 		Missed(t);
 		DragTo(t, t.Cotton);
 		Assert.True(t.PickerWithCotton.activeSelf && !t.Cotton.activeSelf);
-		Host.Move(t.Bottle.transform.position);
-		Host.Frame();
+		Over(t.Bottle);
 		Release();
 		Run(4.2f);
 		Assert.True(t.PickerWithMedic.activeSelf && !t.PickerWithCotton.activeSelf && Y(t.Bottle) == -9);

@@ -85,14 +85,12 @@ public class MarkerTests : Scene
 		Assert.True(t.PBar.activeSelf);
 		foreach (GameObject piece in masks)
 		{
-			Host.Move(piece.transform.position);
-			Host.Frame();
+			Over(piece);
 			Assert.False(piece.activeSelf);
 		}
 		for (int i = 0; i < 13; i++)
 		{
-			Host.Move(ends[i].transform.position);
-			Host.Frame();
+			Over(ends[i]);
 			Assert.True(i == 12 || Math.Abs(Kid(t.PBar, 0).transform.localScale.y - 0.2f * (i + 1)) < 1e-4);
 		}
 		Release();
@@ -135,11 +133,9 @@ public class MarkerTests : Scene
 		{
 			Host.Press(t.transform.position);
 			Run(0.55f);
-			Host.Move(Kid(t.Pins, i).transform.position);
-			Host.Frame();
+			Over(Kid(t.Pins, i));
 			Assert.True(t.PickerAfterPick.activeSelf && !Kid(t.Pins, i).activeSelf && !Shown(t.Pointers, i));
-			Host.Move(t.Tray.transform.position);
-			Host.Frame();
+			Over(t.Tray);
 			Release();
 			Assert.True(Shown(t.Tray, i) && !t.PickerAfterPick.activeSelf);
 			Run(0.6f);

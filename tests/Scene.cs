@@ -94,6 +94,12 @@ public abstract class Scene : IDisposable
 	protected static void DragTo(Component tool, GameObject target)
 	{
 		Host.Press(tool.transform.position);
+		Over(target);
+	}
+
+	/// <summary>Moves the held pointer onto the target and runs a frame.</summary>
+	protected static void Over(GameObject target)
+	{
 		Host.Move(target.transform.position);
 		Host.Frame();
 	}

@@ -12,8 +12,7 @@ public class SurgeryTests : Scene
 		Run(0.75f);
 		foreach (GameObject target in targets)
 		{
-			Host.Move(target.transform.position);
-			Host.Frame();
+			Over(target);
 		}
 	}
 
@@ -59,8 +58,7 @@ public class SurgeryTests : Scene
 		Carry(t, t.PickerStuff1);
 		Assert.True(t.BonePieces.activeSelf && t.BoneTexture.activeSelf && !t.PickerStuff1.activeSelf && !t.SkinAfter.activeSelf);
 		Assert.False(Kid(t.BonePieces, 12).GetComponent<BoxCollider>().enabled);
-		Host.Move(t.Tray.transform.position);
-		Host.Frame();
+		Over(t.Tray);
 		Release();
 		Assert.True(Shown(t.Tray, 0) && Kid(t.BonePieces, 12).GetComponent<BoxCollider>().enabled && !Shown(t.gameObject, 0));
 		Run(0.75f);
@@ -75,8 +73,7 @@ public class SurgeryTests : Scene
 		Missed(t);
 		Carry(t, t.Tray);
 		Assert.True(t.PickerStuff1.activeSelf && !Shown(t.Tray, 0) && Shown(t.gameObject, 0));
-		Host.Move(t.PickerStuff1.transform.position);
-		Host.Frame();
+		Over(t.PickerStuff1);
 		Release();
 		Assert.True(t.skinLayer.activeSelf && !t.Screws.activeSelf && !t.SkinAfter.activeSelf && !t.PickerStuff1.activeSelf);
 		Run(0.75f);

@@ -135,7 +135,7 @@ namespace UnityEngine
 		public static void Press(Vector3 point)
 		{
 			Input.mousePosition = point;
-			held = objects.Where(g => !g.destroyed && g.activeInHierarchy)
+			held = Active
 				.Select(g => g.GetComponent<BoxCollider>()).Where(c => c != null && c.enabled && Holds(c.bounds, point))
 				.OrderBy(c => c.bounds.center.z).FirstOrDefault()?.gameObject;
 			if (held) Send(held, "OnMouseDown");
@@ -154,7 +154,10 @@ namespace UnityEngine
 		/// <summary>The key reads as pressed down in the next frame.</summary>
 		public static void PressKey(KeyCode key) => keysPressed.Add(key);
 
-		internal static IEnumerable<Object> Live(Type t) => objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed && t.IsInstanceOfType(c));
+		/// <summary>The live objects that are active in the hierarchy, in the order they were made.</summary>
+		internal static IEnumerable<GameObject> Active => objects.Where(g => !g.destroyed && g.activeInHierarchy);
+
+		internal static IEnumerable<Object> Live(Type t) => Active.SelectMany(g => g.components).Where(c => !c.destroyed && t.IsInstanceOfType(c));
 
 		internal static void Send(GameObject g, string method)
 		{

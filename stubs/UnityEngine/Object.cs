@@ -94,9 +94,9 @@ namespace UnityEngine
 			return c;
 		}
 
-		public static GameObject Find(string name) => Host.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
+		public static GameObject Find(string name) => Host.Active.FirstOrDefault(g => g.name == name);
 
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray();
+		public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Active.Where(g => g.tag == tag).ToArray();
 
 		internal GameObject Clone(Transform parent)
 		{
