@@ -454,7 +454,7 @@ public class RemoteAds : MonoBehaviour {
             {
                 CP_images[i].GetComponent<Image>().enabled = false;
                 CP_images[i].GetComponent<Button>().enabled = false;
-                CP_images[i].transform.GetChild(0).gameObject.SetActive(false);
+                CP_images[i].transform.GetChild(0).transform.GetChild(0).gameObject.SetActive(false);
                 for (int j = 0; j < CP_images[i].transform.childCount; j++)
                 {
                     CP_images[i].transform.GetChild(j).gameObject.SetActive(false);
@@ -469,7 +469,7 @@ public class RemoteAds : MonoBehaviour {
             
             Close_wait = cpSortedData[Ad_Id].CloseBtnWait;
             CP_images[Ad_Id].transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
-            StartCoroutine(ShowCloseBtn());
+            StartCoroutine("ShowCloseBtn");
         }
     }
 
@@ -489,7 +489,7 @@ public class RemoteAds : MonoBehaviour {
         }
         else
         {
-            StartCoroutine(ShowCloseBtn());
+            StartCoroutine("ShowCloseBtn");
         }
     }
 
@@ -502,6 +502,7 @@ public class RemoteAds : MonoBehaviour {
 
     public void onCloseClick()
     {
+        StopCoroutine("ShowCloseBtn");
         Destroy(Camera.main.gameObject.GetComponent<BoxCollider>());
 		isFromCp = false;
 		Descrip.text = string.Empty;

@@ -228,7 +228,6 @@ public class AdsTests : Scene
 		Assert.Equal(new[] { "com.example.first", "com.example.second" }, Enumerable.Range(0, 2).Select(i => Kid(ads.MyCPImage, i).name));
 		Host.Log.Clear();
 		Transform panel = Kid(ads.MyCPImage, 0).transform.GetChild(0);
-		panel.GetChild(0).gameObject.SetActive(false);
 		ads.ShowCustomCP();
 		Assert.True(ads.Descrip.text == "First game" && Logged("Banner Destroy") && panel.gameObject.activeSelf && panel.GetChild(1).gameObject.activeSelf);
 		Assert.Equal("2", panel.GetChild(1).GetChild(0).GetComponent<Text>().text);
@@ -242,6 +241,30 @@ public class AdsTests : Scene
 		Assert.Equal("Second game", ads.Descrip.text);
 		ads.OnImageClick(Kid(ads.MyCPImage, 1).gameObject);
 		Assert.True(ads.Descrip.text == "" && Host.Log.Last() == "OpenURL market://details?id=com.example.second");
+	}
+
+	[Fact]
+	public void J23_close_button_waits_its_skip_time_after_wrap_around_and_an_early_tap()
+	{
+		RemoteAds ads = Ads();
+		Run(1);
+		bool Closable(int i) => Kid(ads.MyCPImage, i).transform.GetChild(0).GetChild(0).gameObject.activeSelf;
+		void CountsDown(int i, float skipTime)
+		{
+			ads.ShowCustomCP();
+			Run(skipTime - 0.1f);
+			Assert.False(Closable(i));
+			Run(0.2f);
+			Assert.True(Closable(i));
+			ads.onCloseClick();
+		}
+		CountsDown(0, 2);
+		CountsDown(1, 3);
+		CountsDown(0, 2);
+		ads.ShowCustomCP();
+		Run(1);
+		ads.OnImageClick(Kid(ads.MyCPImage, 1).gameObject);
+		CountsDown(0, 2);
 	}
 
 	[Fact]
