@@ -10,7 +10,7 @@ public class BottleCap : MonoBehaviour
         screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
         Picker.GetComponent<BoxCollider>().enabled = true;
-        gameObject.GetComponent<AudioSource>().enabled = true;
+        AudioSource.PlayClipAtPoint(gameObject.GetComponent<AudioSource>().clip, gameObject.transform.position);
         Picker.GetComponent<ScaleTo>().enabled = true;
         gameObject.SetActive(false);
 

@@ -102,6 +102,6 @@ public class DragBandage1 : MonoBehaviour
         StarParticle.SetActive(true);
         iTween.MoveTo(NextButton, iTween.Hash("x", 2.52f, "time", 1f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(gameObject, iTween.Hash("x", -8f, "time", 1f, "easetype", iTween.EaseType.linear));
-        Destroy(gameObject.GetComponent<DragBandage>());
+        Destroy(gameObject.GetComponent<DragBandage1>());
     }
 }

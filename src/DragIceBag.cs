@@ -24,6 +24,8 @@ public class DragIceBag : MonoBehaviour
 
     void OnMouseDown()
     {
+        if (isDone)
+            return;
         screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
         offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
         bumsPointers.SetActive(true);

@@ -127,6 +127,6 @@ public class DragInjection1 : MonoBehaviour
         // Turning the effect off and then on restarts the stars.
         StarParticle.SetActive(true);
         Baloons.SetActive(true);
-        Destroy(gameObject.GetComponent<DragInjection>());
+        Destroy(gameObject.GetComponent<DragInjection1>());
     }
 }

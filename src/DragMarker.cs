@@ -87,7 +87,7 @@ public class DragMarker : MonoBehaviour {
 		if (isFade)
 		{
 			if (LineEffect.GetComponent<tk2dSprite> ().color.a > 0) {
-				LineEffect.GetComponent<tk2dSprite> ().color = new Color (1f, 1f, 1f, LineEffect.GetComponent<tk2dSprite> ().color.a + 0.002f);
+				LineEffect.GetComponent<tk2dSprite> ().color = new Color (1f, 1f, 1f, LineEffect.GetComponent<tk2dSprite> ().color.a - 0.002f);
 			} else {
 				isFade = false;
 			}

@@ -77,6 +77,7 @@ public class DragPinPicker : MonoBehaviour {
 					if (count == Pins.transform.childCount) {
 						isDone = true;
 						onComplete ();
+						break;
 					}
 				}
 			}

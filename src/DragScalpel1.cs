@@ -92,7 +92,7 @@ public class DragScalpel1 : MonoBehaviour {
 			StarParticle.SetActive (true);
 			iTween.MoveTo (Port, iTween.Hash ("x", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 			iTween.MoveTo (gameObject, iTween.Hash ("x", -8f, "time", 0.5f, "easetype", iTween.EaseType.linear));
-			Destroy (gameObject.GetComponent<DragScalpel> ());
+			Destroy (gameObject.GetComponent<DragScalpel1> ());
 		}
 	}
 }

@@ -62,7 +62,7 @@ public class DragScrew : MonoBehaviour
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				gameObject.GetComponent<MeshRenderer>().enabled = false;
 				iTween.MoveTo(ScrewDriver, iTween.Hash("x", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "onComplete"));
 			}
 			

@@ -81,13 +81,14 @@ public class DragTissue : MonoBehaviour
             }
 
             // This check sits inside the loop, so completion fires in the same frame the last
-            // piece is removed, and isDone then stops all later drag handling.
+            // piece is removed; the loop ends there, and isDone then stops all later drag handling.
             if(count == EarFoam.transform.childCount)
             {
                 isDone = true;
                 gameObject.GetComponent<AudioSource>().enabled = false;
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
                 onComplete();
+                break;
             }
         }
     }

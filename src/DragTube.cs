@@ -22,7 +22,7 @@ public class DragTube : MonoBehaviour
 			offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
 			gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
 
-			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.x, "y", gameObject.transform.localRotation.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
+			iTween.RotateTo(gameObject, iTween.Hash("x", gameObject.transform.localRotation.eulerAngles.x, "y", gameObject.transform.localRotation.eulerAngles.y, "z", rotationDegree_OnClick, "time", time, "easeType", iTween.EaseType.linear));
 
 
 			gameObject.GetComponent<ScaleTo>().enabled = false;

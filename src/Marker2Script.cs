@@ -19,7 +19,7 @@ public class Marker2Script : MonoBehaviour
         {
             if (LineEffect.GetComponent<tk2dSprite>().color.a > 0)
             {
-                LineEffect.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, LineEffect.GetComponent<tk2dSprite>().color.a + 0.002f);
+                LineEffect.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, LineEffect.GetComponent<tk2dSprite>().color.a - 0.002f);
             }
             else
             {

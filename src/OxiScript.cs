@@ -38,7 +38,7 @@ public class OxiScript : MonoBehaviour
 
         OffButton.SetActive(true);
         gameObject.SetActive(false);
-        gameObject.GetComponent<AudioSource>().enabled = true;
+        AudioSource.PlayClipAtPoint(gameObject.GetComponent<AudioSource>().clip, gameObject.transform.position);
         OnMask();
     }
     public void OnMask()

@@ -34,7 +34,7 @@ public class TattooMachine : MonoBehaviour
     {
         maskOBJ.SetActive(true);
         // The bar's first child is its fill. A Y scale of 0 shows it empty, and each end collider
-        // adds 0.2.
+        // adds 0.2, up to 1 for full.
         PBar.transform.GetChild(0).gameObject.transform.localScale = new Vector3(1, 0, 1);
         Mask = GameObject.FindGameObjectsWithTag("Mask");
         EndCollider = GameObject.FindGameObjectsWithTag("Collider");
@@ -98,7 +98,7 @@ public class TattooMachine : MonoBehaviour
                 count++;
                 EndCollider[a].gameObject.GetComponent<BoxCollider>().enabled = false;
                 Debug.Log(count);
-                PBar.transform.GetChild(0).transform.localScale = new Vector3(1, PBar.transform.GetChild(0).transform.localScale.y + 0.2f, 1);
+                PBar.transform.GetChild(0).transform.localScale = new Vector3(1, Mathf.Min(PBar.transform.GetChild(0).transform.localScale.y + 0.2f, 1f), 1);
                 if (count == 13)
                 {
                     PBar.SetActive(false);

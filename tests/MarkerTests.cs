@@ -26,7 +26,7 @@ public class MarkerTests : Scene
 		Release();
 		Assert.True(t.GetComponent<Animator>().enabled && !t.Pointer.activeSelf);
 		Run(3.5f);
-		Assert.True(!t.gameObject.activeSelf && t.marker2.activeSelf);
+		Assert.True(!t.gameObject.activeSelf && t.marker2.activeSelf && Alpha(t.LineEffect) < 0.6f);
 		Fresh();
 		DragMarker lines = Tool<DragMarker>(kids: 4, setup: m => Flat(m.MarkerLines));
 		lines.MoveRight();
@@ -48,7 +48,7 @@ public class MarkerTests : Scene
 		Release();
 		Assert.True(!Shown(t.gameObject, 0) && t.GetComponent<Animator>().enabled && !t.GetComponent<BoxCollider>().enabled);
 		Run(4);
-		Assert.True(!t.gameObject.activeSelf && t.Marker3.activeSelf);
+		Assert.True(!t.gameObject.activeSelf && t.Marker3.activeSelf && Alpha(t.LineEffect) < 0.6f);
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class MarkerTests : Scene
 		for (int i = 0; i < 13; i++)
 		{
 			Over(ends[i]);
-			Assert.True(i == 12 || Math.Abs(Kid(t.PBar, 0).transform.localScale.y - 0.2f * (i + 1)) < 1e-4);
+			Assert.True(i == 12 || Math.Abs(Kid(t.PBar, 0).transform.localScale.y - Math.Min(0.2f * (i + 1), 1)) < 1e-4);
 		}
 		Release();
 		Assert.True(!t.PBar.activeSelf && !t.maskOBJ.activeSelf && t.SkinParts.activeSelf);

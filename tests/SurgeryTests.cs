@@ -227,7 +227,7 @@ public class SurgeryTests : Scene
 		Release();
 		Assert.True(t.GetComponent<Animator>().enabled);
 		Run(6.75f);
-		Assert.True(!t.GetComponent<Animator>().enabled && t.transform.position == new Vector3(0, -3.95f, 0));
+		Assert.True(!t.GetComponent<Animator>().enabled && t.transform.position == new Vector3(0, -3.95f, 0) && Alpha(t.LineEffect) < 0.3f);
 		Run(0.6f);
 		Assert.True(t.gameObject == null);
 	}

@@ -38,6 +38,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public void Play() => Host.Print("Play " + name);
 		public void PlayOneShot(AudioClip sound) => Host.Print("PlayOneShot " + sound?.name);
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Host.Print("PlayClipAtPoint " + clip?.name);
 	}
 
 	public class Animator : Behaviour

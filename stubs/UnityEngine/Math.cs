@@ -116,6 +116,7 @@ namespace UnityEngine
 	{
 		public const float Rad2Deg = 57.29578f;
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+		public static float Min(float a, float b) => Math.Min(a, b);
 	}
 
 	public static class Random
