@@ -414,6 +414,7 @@ public class RALNELOR : MonoBehaviour{
 	}
 
 	public void HandleAdLoaded(object sender, EventArgs args) {
+		BannerRetry = 0;
 		Debug.Log ("BannerLoaded");
 		if (EnableCustomBanner) {
 			isBannerOpened = true;
@@ -443,7 +444,10 @@ public class RALNELOR : MonoBehaviour{
 		if(RemoteAds.Instance.isBannerOn == false && isHideAllBanner == false){
 			Debug.Log ("AdmobBannerCall");
 			HideBanner ();
-			ShowBanner ();
+			if (BannerRetry < 10) {
+				BannerRetry++;
+				ShowBanner ();
+			}
 		}
 	}
 
@@ -547,7 +551,6 @@ public class RALNELOR : MonoBehaviour{
 		if (isLog) {
 			MonoBehaviour.print ("HandleRewardBasedVideoStarted event received");
 		}
-		Invoke ("giveRewardToUser", 0.3f);
 	}
 
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args){
@@ -564,6 +567,7 @@ public class RALNELOR : MonoBehaviour{
 		if (isLog) {
 			MonoBehaviour.print ("Ad HandleRewardBasedVideoRewarded event received for " + amount.ToString () + " Test Coins" + type);
 		}
+		Invoke ("giveRewardToUser", 0.3f);
 	}
 
 	public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args){

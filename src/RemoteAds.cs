@@ -219,7 +219,7 @@ public class RemoteAds : MonoBehaviour {
 				IconObj.iconPriority = int.Parse (N [i] ["priority"].Value);
 				IconObj.iconGamePackage = N [i] ["packageName"].Value;
 				IconObj.iconImageAdress = N [i] ["imageAdress"].Value;
-				IconObj.iconRefrestTime = float.Parse (N [i] ["refreshTime"].Value);
+				IconObj.iconRefrestTime = float.Parse (N [i] ["refreshTime"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 				IconDataObj.Add (IconObj);
             }
@@ -251,7 +251,7 @@ public class RemoteAds : MonoBehaviour {
                 {
                     BanObj.BanImageAdress = N[i]["LandscapeBANimageAdress"].Value;
                 }
-				BanObj.BanRefrestTime = float.Parse (N [i] ["refreshTime"].Value);
+				BanObj.BanRefrestTime = float.Parse (N [i] ["refreshTime"].Value, System.Globalization.CultureInfo.InvariantCulture);
 
 				BanDataObj.Add (BanObj);
 			}

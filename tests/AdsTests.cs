@@ -1,4 +1,5 @@
 // Jobs J15 to J25: the ads mediation, its facade, the custom cross-promotion and the ads test panel.
+using System.Globalization;
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -27,6 +28,11 @@ public class AdsTests : Scene
 		r.ShowBanner();
 		Run(0.1f);
 		Assert.True(Count("Banner banner Banner Bottom") > 4);
+		Run(1);
+		Assert.Equal(13, Count("Banner banner Banner Bottom"));
+		r.ShowBanner();
+		Run(0.5f);
+		Assert.Equal(14, Count("Banner banner Banner Bottom"));
 	}
 
 	[Fact]
@@ -158,6 +164,7 @@ public class AdsTests : Scene
 	[Fact]
 	public void J21_RemoteAds_more_games_icon_rotates_and_links()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		RemoteAds ads = Ads();
 		Run(1);
 		RALNELOR r = RALNELOR.Instance;
@@ -186,6 +193,7 @@ public class AdsTests : Scene
 	[Fact]
 	public void J22_RemoteAds_custom_banner_rotates_and_links()
 	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host.NoFill = true;
 		RemoteAds ads = Ads();
 		Run(1);

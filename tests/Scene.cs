@@ -1,6 +1,7 @@
 // The host's caller for the tests: builds each script's scene from code as its scene file would
 // hold it, and plays the pointer as a player would.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -17,6 +18,7 @@ public abstract class Scene : IDisposable
 	protected static void Fresh()
 	{
 		Host.Reset();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
 		camera.AddComponent<Camera>();
