@@ -57,14 +57,14 @@ public class DragBpMachine : MonoBehaviour
             iscollide = true;
             if (GameManager.Instance.characterID == 2)
             {
-                Pointer.transform.position = BpMachine.transform.GetChild(1).gameObject.transform.position;
+                Pointer.transform.position = BpMachine.transform.GetChild(1).position;
                 BpMachine.transform.position = new Vector3(2.13f, 0.765f, 0);
                 BpMachine.SetActive(true);
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
             }
                 if (GameManager.Instance.characterID == 0)
                 {
-                    Pointer.transform.position = BpMachine.transform.GetChild(1).gameObject.transform.position;
+                    Pointer.transform.position = BpMachine.transform.GetChild(1).position;
                     BpMachine.transform.position = new Vector3(1.84f, 0.765f, 0);
                     BpMachine.SetActive(true);
                     gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -79,7 +79,7 @@ public class DragBpMachine : MonoBehaviour
                 }
             else
             {
-                Pointer.transform.position = BpMachine.transform.GetChild(1).gameObject.transform.position;
+                Pointer.transform.position = BpMachine.transform.GetChild(1).position;
                 BpMachine.SetActive(true);
                 gameObject.GetComponent<MeshRenderer>().enabled = false;
             }
@@ -88,7 +88,7 @@ public class DragBpMachine : MonoBehaviour
 
     public void ShowBpAnim()
     {
-        iTween.RotateTo(BpMachine.transform.GetChild(0).gameObject, iTween.Hash("z", BpMachine.transform.GetChild(0).gameObject.transform.localRotation.eulerAngles.z - 45, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        iTween.RotateTo(BpMachine.transform.GetChild(0).gameObject, iTween.Hash("z", BpMachine.transform.GetChild(0).localRotation.eulerAngles.z - 45, "time", 0.5f, "easetype", iTween.EaseType.linear));
         count++;
         if (count == 8)
         {

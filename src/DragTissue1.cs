@@ -54,7 +54,7 @@ public class DragTissue1 : MonoBehaviour
 			{
 				Debug.Log(count);
 				Blood.GetComponent<BoxCollider>().enabled = false;
-				Blood.gameObject.SetActive(false);
+				Blood.SetActive(false);
 				Destroy(DustPointer);
 				isDone = true;
 				gameObject.GetComponent<AudioSource>().enabled = false;

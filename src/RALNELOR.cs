@@ -84,7 +84,7 @@ public class RALNELOR : MonoBehaviour{
 	public static RALNELOR Instance { 
 		get { 
 			if (instance == null) { 
-				instance = FindObjectOfType (typeof(RALNELOR)) as RALNELOR;
+				instance = FindObjectOfType<RALNELOR> ();
 				if (instance && instance.gameObject) { 
 					DontDestroyOnLoad (instance.gameObject); 
 				}

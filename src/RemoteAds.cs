@@ -290,7 +290,7 @@ public class RemoteAds : MonoBehaviour {
         ChangingIcons = new Image[IconSortedData.Count];
         for (int i = 0; i < IconSortedData.Count; i++)
         {
-            GameObject DisplayIcon = Instantiate(icon_prefab, new Vector3(MyIcon.transform.position.x, MyIcon.transform.position.y, MyIcon.transform.position.z), Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject DisplayIcon = Instantiate(icon_prefab, new Vector3(MyIcon.transform.position.x, MyIcon.transform.position.y, MyIcon.transform.position.z), Quaternion.Euler(0, 0, 0));
             DisplayIcon.SetActive(true);
             DisplayIcon.transform.parent = MyIcon.transform;
             ChangingIcons[i] = DisplayIcon.GetComponent<Image>();
@@ -418,7 +418,7 @@ public class RemoteAds : MonoBehaviour {
 	{
 		CP_images = new Image[cpSortedData.Count];
 		for (int i = 0; i < cpSortedData.Count; i++) {
-			GameObject DisplayCPimage = Instantiate (CPImage_Prefab) as GameObject;
+			GameObject DisplayCPimage = Instantiate (CPImage_Prefab);
 			DisplayCPimage.transform.SetParent (MyCPImage.transform, false);
 			CP_images [i] = DisplayCPimage.GetComponent<Image> ();
 
@@ -558,7 +558,7 @@ public class RemoteAds : MonoBehaviour {
 		ChangingBan = new Image[BanSortedData.Count];
 		for (int i = 0; i < BanSortedData.Count; i++)
 		{
-			GameObject DisplayBan = Instantiate(Ban_Prefab) as GameObject;
+			GameObject DisplayBan = Instantiate(Ban_Prefab);
             if (RALNELOR.Instance.bannerPosition == RALNELOR.BannerPosition.TOP)
             {
                 DisplayBan.transform.SetParent(MyBanTop.transform, false);

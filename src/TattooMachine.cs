@@ -35,7 +35,7 @@ public class TattooMachine : MonoBehaviour
         maskOBJ.SetActive(true);
         // The bar's first child is its fill. A Y scale of 0 shows it empty, and each end collider
         // adds 0.2, up to 1 for full.
-        PBar.transform.GetChild(0).gameObject.transform.localScale = new Vector3(1, 0, 1);
+        PBar.transform.GetChild(0).localScale = new Vector3(1, 0, 1);
         Mask = GameObject.FindGameObjectsWithTag("Mask");
         EndCollider = GameObject.FindGameObjectsWithTag("Collider");
     }
@@ -83,20 +83,20 @@ public class TattooMachine : MonoBehaviour
         {
             // The box on the tool's first child is the part that touches. A mask piece only counts
             // while its own box is enabled.
-            if (gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(Mask[i].gameObject.GetComponent<BoxCollider>().bounds) && Mask[i].gameObject.GetComponent<BoxCollider>().enabled)
+            if (gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(Mask[i].GetComponent<BoxCollider>().bounds) && Mask[i].GetComponent<BoxCollider>().enabled)
             {
                 gameObject.GetComponent<AudioSource>().enabled = true;
-                Mask[i].gameObject.SetActive(false);
+                Mask[i].SetActive(false);
             }
         }
         for (int a = 0; a < EndCollider.Length; a++)
         {
-            if (gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(EndCollider[a].gameObject.GetComponent<BoxCollider>().bounds) && EndCollider[a].gameObject.GetComponent<BoxCollider>().enabled)
+            if (gameObject.transform.GetChild(0).GetComponent<BoxCollider>().bounds.Intersects(EndCollider[a].GetComponent<BoxCollider>().bounds) && EndCollider[a].GetComponent<BoxCollider>().enabled)
             {
                 // The handler runs every frame while the tool is held, so disabling the collider
                 // right after counting it makes each end collider count only once.
                 count++;
-                EndCollider[a].gameObject.GetComponent<BoxCollider>().enabled = false;
+                EndCollider[a].GetComponent<BoxCollider>().enabled = false;
                 Debug.Log(count);
                 PBar.transform.GetChild(0).transform.localScale = new Vector3(1, Mathf.Min(PBar.transform.GetChild(0).transform.localScale.y + 0.2f, 1f), 1);
                 if (count == 13)

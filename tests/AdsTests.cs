@@ -202,7 +202,7 @@ public class AdsTests : Scene
 		Assert.DoesNotContain(Host.Log, l => l.Contains("portrait"));
 		Run(4);
 		Assert.True(Kid(ads.MyBanTop, 1).GetComponent<Image>().enabled && !Kid(ads.MyBanTop, 0).GetComponent<Image>().enabled);
-		ads.OnBanClick(Kid(ads.MyBanTop, 1).gameObject);
+		ads.OnBanClick(Kid(ads.MyBanTop, 1));
 		Assert.Equal("OpenURL market://details?id=com.example.second", Host.Log.Last());
 		RALNELOR.Instance.HideAllBanner();
 		Assert.False(ads.LandScapeBgTop.activeSelf || Kid(ads.MyBanTop, 1).GetComponent<Image>().enabled);
@@ -247,7 +247,7 @@ public class AdsTests : Scene
 		Assert.True(ads.Descrip.text == "" && !panel.gameObject.activeSelf && !Kid(ads.MyCPImage, 0).GetComponent<Image>().enabled);
 		ads.ShowCustomCP();
 		Assert.Equal("Second game", ads.Descrip.text);
-		ads.OnImageClick(Kid(ads.MyCPImage, 1).gameObject);
+		ads.OnImageClick(Kid(ads.MyCPImage, 1));
 		Assert.True(ads.Descrip.text == "" && Host.Log.Last() == "OpenURL market://details?id=com.example.second");
 	}
 
@@ -271,7 +271,7 @@ public class AdsTests : Scene
 		CountsDown(0, 2);
 		ads.ShowCustomCP();
 		Run(1);
-		ads.OnImageClick(Kid(ads.MyCPImage, 1).gameObject);
+		ads.OnImageClick(Kid(ads.MyCPImage, 1));
 		CountsDown(0, 2);
 	}
 

@@ -45,8 +45,7 @@ namespace UnityEngine
 			return (T)(Object)g;
 		}
 
-		public static Object FindObjectOfType(Type t) => Host.Live(t).FirstOrDefault();
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+		public static T FindObjectOfType<T>() where T : Object => (T)Host.Live(typeof(T)).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => Host.Live(typeof(T)).Cast<T>().ToArray();
 	}
 
@@ -64,7 +63,6 @@ namespace UnityEngine
 			Host.objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => active = value;
