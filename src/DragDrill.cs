@@ -58,8 +58,8 @@ public class DragDrill : MonoBehaviour
     {
         if (isDrag)
             return;
-        Vector3 GetScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 destination = Camera.main.ScreenToWorldPoint(GetScreenPosition) + offset;
+        Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 destination = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         transform.position = destination;
 
         if (gameObject.transform.GetChild(1).GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))

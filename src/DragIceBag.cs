@@ -48,8 +48,8 @@ public class DragIceBag : MonoBehaviour
     {
         if (isDone)
             return;
-        Vector3 GetScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 destination = Camera.main.ScreenToWorldPoint(GetScreenPosition) + offset;
+        Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 destination = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         transform.position = destination;
         for (int i = 0; i < bumps.transform.childCount; i++)
         {

@@ -82,8 +82,8 @@ public class DragInjSuck : MonoBehaviour
     {
         if (isDrag)
             return;
-        Vector3 GetScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 destination = Camera.main.ScreenToWorldPoint(GetScreenPosition) + offset;
+        Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 destination = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         transform.position = destination;
         for (int i =0; i < Wounds.transform.childCount; i ++)
         {

@@ -87,8 +87,8 @@ public class DragInjection1 : MonoBehaviour
     {
         if (isDrag)
             return;
-        Vector3 GetScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 destination = Camera.main.ScreenToWorldPoint(GetScreenPosition) + offset;
+        Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 destination = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         transform.position = destination;
         if (InjectionCollider.GetComponent<BoxCollider>().bounds.Intersects(Pointer.GetComponent<BoxCollider>().bounds))
         {

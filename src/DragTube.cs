@@ -9,7 +9,7 @@ public class DragTube : MonoBehaviour
 	private bool isDrag, isCollide, isFading;
 	public float XPos_moveOnActive, rotationDegree_OnClick, delayTime, time;
 	public GameObject Germs, Pointers, NextTool, StarParticles;
-	private GameObject Germ;
+	private GameObject treatedGerm;
 
 	private int woundNumber = 0;
 
@@ -63,14 +63,14 @@ public class DragTube : MonoBehaviour
 				Germs.transform.GetChild(i).transform.GetChild(0).gameObject.SetActive(true);
 				iTween.ScaleTo(Germs.transform.GetChild(i).transform.GetChild(0).gameObject, iTween.Hash("x", 1f, "y", 1f, "time", 1.8f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "openDrag"));
 				
-				Germ = Germs.transform.GetChild(i).gameObject;
+				treatedGerm = Germs.transform.GetChild(i).gameObject;
 			}
 		}
 		
 	}
 	public void openDrag()
 	{
-		iTween.ScaleTo(Germ, iTween.Hash("x", 0f, "y", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo(treatedGerm, iTween.Hash("x", 0f, "y", 0f, "time", 1f, "easetype", iTween.EaseType.linear));
 		gameObject.transform.GetChild(0).transform.localScale = new Vector3(0f, 0f, 0f); 
 		gameObject.transform.GetChild(0).gameObject.SetActive(false);
 		if (woundNumber < 2)

@@ -3,17 +3,17 @@ using UnityEngine;
 public class MusicControllar : MonoBehaviour
 {
     public static MusicControllar Instance;
-    private MusicControllar[] _Instance;
+    private MusicControllar[] controllers;
     /* Use this for initialization */
     private void Awake()
     {
-        _Instance = FindObjectsOfType<MusicControllar>();
+        controllers = FindObjectsOfType<MusicControllar>();
 
-        for (int i = 0; i < _Instance.Length; i++)
+        for (int i = 0; i < controllers.Length; i++)
         {
-            if (_Instance[i] != this)
+            if (controllers[i] != this)
             {
-                Destroy(_Instance[i].gameObject);
+                Destroy(controllers[i].gameObject);
             }
         }
         DontDestroyOnLoad(gameObject);

@@ -76,8 +76,8 @@ public class TattooMachine : MonoBehaviour
         // finished.
         if (isDragging)
             return;
-        Vector3 GetScreenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-        Vector3 destination = Camera.main.ScreenToWorldPoint(GetScreenPosition) + Offset;
+        Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+        Vector3 destination = Camera.main.ScreenToWorldPoint(curScreenPoint) + Offset;
         transform.position = destination;
         for (int i = 0; i < Mask.Length; i++)
         {
