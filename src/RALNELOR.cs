@@ -405,9 +405,7 @@ public class RALNELOR : MonoBehaviour{
 
 	public String ShowRateUs() {
 
-		string url  = string.Empty;
-
-		url = "market://details?id=" + bundleIdentifier;
+		string url = "market://details?id=" + bundleIdentifier;
 
 		LogEvent ("RateUsBtnPressed");
 		return url;
@@ -623,8 +621,7 @@ public class RALNELOR : MonoBehaviour{
 			Firebase.Analytics.FirebaseAnalytics.LogEvent (eventString);
 	}
 	public int getRateUsFrequency(){
-		int frequency = UnityEngine.RemoteSettings.GetInt ("ShowRateUsAfterTimes", 4);
-		return frequency;
+		return UnityEngine.RemoteSettings.GetInt ("ShowRateUsAfterTimes", 4);
 	}	
 	private void giveRewardToUser(){
 	}
