@@ -290,7 +290,7 @@ public class RemoteAds : MonoBehaviour {
         ChangingIcons = new Image[IconSortedData.Count];
         for (int i = 0; i < IconSortedData.Count; i++)
         {
-            GameObject DisplayIcon = Instantiate(icon_prefab, new Vector3(MyIcon.transform.position.x, MyIcon.transform.position.y, MyIcon.transform.position.z), Quaternion.Euler(0, 0, 0));
+            GameObject DisplayIcon = Instantiate(icon_prefab, MyIcon.transform.position, Quaternion.Euler(0, 0, 0));
             DisplayIcon.SetActive(true);
             DisplayIcon.transform.parent = MyIcon.transform;
             ChangingIcons[i] = DisplayIcon.GetComponent<Image>();
